@@ -51,5 +51,12 @@ namespace KAcUbilaBD.Tests
             kactus.Set_Appserver(Address, "KAcUbilaWCF");
             return kactus;
         }
+
+        public KAcUbila Login(string user)
+        {
+            KAcUbila kactus = Connect();
+            kactus.ProgramLogin(new object[] { user }, out object dataOut, out string error);
+            return kactus;
+        }
     }
 }
