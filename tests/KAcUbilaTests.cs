@@ -103,7 +103,7 @@ namespace KAcUbilaBD.Tests
         {
             using (StandInServer restarted = new StandInServer())
             {
-                KAcUbila records = restarted.Login("R"), sql = restarted.Login("S"), names = restarted.Login("N");
+                KAcUbila records = restarted.Login("R"), sql = restarted.Login("S"), names = restarted.Login("N"), login = restarted.Connect();
                 restarted.Restart();
                 object owner = null, param = DBNull.Value;
 
@@ -111,6 +111,7 @@ namespace KAcUbilaBD.Tests
                 Assert.Equal(0, sql.EjecutarSQL(new object[] { "SELECT 1" }, out object dataOut, out string error));
                 Assert.Equal(new object[] { "S", null, "SELECT 1" }, (object[])dataOut);
                 Assert.Contains("El tiempo de inactividad ha sido superado", Assert.Throws<COMException>(() => names.AS_GetProviderNames()).Message);
+                Assert.Equal(1, login.ProgramLogin(new object[] { "L" }, out dataOut, out error));
             }
         }
 
