@@ -104,6 +104,7 @@ namespace KAcUbilaBD.Tests
             using (StandInServer restarted = new StandInServer())
             {
                 KAcUbila records = restarted.Login("R"), sql = restarted.Login("S"), names = restarted.Login("N"), login = restarted.Connect();
+                login.BuscarFechaServidor();
                 restarted.Restart();
                 object owner = null, param = DBNull.Value;
 
