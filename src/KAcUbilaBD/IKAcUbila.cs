@@ -7,7 +7,7 @@ namespace KAcUbilaBD
     [ComVisible (true)]
     public interface IKAcUbila
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string serverAddress, string serviceName);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);        
         DateTime BuscarFechaServidor();

@@ -15,8 +15,8 @@ namespace KAcUbilaBD
         private object g_data_in;        
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;          
+        private string g_serverAddress;
+        private string g_serviceName;          
 
         #region  Constructores y destructores
         public KAcUbila()
@@ -25,7 +25,7 @@ namespace KAcUbilaBD
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);   
+            Set_Appserver(g_serverAddress, g_serviceName);   
 
             if (this.ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
@@ -33,11 +33,11 @@ namespace KAcUbilaBD
             }  
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string serverAddress, string serviceName)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKAcUbilaWCF>(valueA,valueB).Channel;            
+            g_serverAddress = serverAddress;
+            g_serviceName = serviceName;
+            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKAcUbilaWCF>(serverAddress,serviceName).Channel;            
         }      
 
         private void OnChannelFaulted(object sender, EventArgs e)
