@@ -143,9 +143,9 @@ namespace KAcUbilaBD
             {
                 throw new COMException(ex.Message);
             }
-            catch (CommunicationException fex)
+            catch (CommunicationException cex)
             {
-                throw new COMException(fex.GetType().FullName + Message);
+                throw new COMException(cex.GetType().FullName + Message);
             }
             catch (TimeoutException ex)
             {
@@ -167,9 +167,9 @@ namespace KAcUbilaBD
             {
                 throw new COMException(ex.Message);
             }
-            catch (CommunicationException fex)
+            catch (CommunicationException cex)
             {
-                throw new COMException(fex.GetType().FullName + "  " +Message);
+                throw new COMException(cex.GetType().FullName + "  " +Message);
             }
             catch (TimeoutException ex)
             {
@@ -191,9 +191,9 @@ namespace KAcUbilaBD
             {
                 throw new COMException(ex.Message);
             }
-            catch (CommunicationException fex)
+            catch (CommunicationException cex)
             {
-                throw new COMException(fex.GetType().FullName + "  " + Message);
+                throw new COMException(cex.GetType().FullName + "  " + Message);
             }
             catch (TimeoutException ex)
             {
@@ -219,9 +219,9 @@ namespace KAcUbilaBD
             {
                 throw new COMException (ex.Message);
             }
-            catch (CommunicationException fex)
+            catch (CommunicationException cex)
             {
-                throw new COMException (fex.GetType().FullName + "  " + Message);
+                throw new COMException (cex.GetType().FullName + "  " + Message);
             }
             catch (TimeoutException ex)
             {
@@ -246,9 +246,9 @@ namespace KAcUbilaBD
             {
                 throw new COMException (ex.Message);
             }
-            catch (CommunicationException fex)
+            catch (CommunicationException cex)
             {
-                throw new COMException (fex.GetType().FullName + "  " + Message);
+                throw new COMException (cex.GetType().FullName + "  " + Message);
             }
             catch (TimeoutException ex)
             {
@@ -271,9 +271,9 @@ namespace KAcUbilaBD
             {
                 throw new COMException (ex.Message);
             }
-            catch (CommunicationException fex)
+            catch (CommunicationException cex)
             {
-                throw new COMException (fex.GetType().FullName + "  " + Message);
+                throw new COMException (cex.GetType().FullName + "  " + Message);
             }
             catch (TimeoutException ex)
             {
@@ -337,9 +337,9 @@ namespace KAcUbilaBD
             {
                 throw new COMException(ex.Message);
             }
-            catch (CommunicationException fex)
+            catch (CommunicationException cex)
             {
-                throw new COMException(fex.GetType().FullName + "  " +Message);
+                throw new COMException(cex.GetType().FullName + "  " +Message);
             }
             catch (TimeoutException ex)
             {
@@ -365,9 +365,9 @@ namespace KAcUbilaBD
             {
                 throw new COMException(ex.Message);
             }
-            catch (CommunicationException fex)
+            catch (CommunicationException cex)
             {
-                throw new COMException(fex.GetType().FullName + "  " + Message);
+                throw new COMException(cex.GetType().FullName + "  " + Message);
             }
             catch (TimeoutException ex)
             {
