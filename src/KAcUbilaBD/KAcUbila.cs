@@ -88,7 +88,7 @@ namespace KAcUbilaBD
 {		try {			com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData); }		catch(FaultException ex) {		    throw new COMException(ex.Message);} 		catch(CommunicationException ex) {		    throw new COMException(ex.Message);} 		catch (TimeoutException ex) {			throw new COMException( ex.GetType().FullName + Message ); }  	    catch (Exception ex) {     		    throw new COMException( ex.GetType().FullName + ex.Message ); }}
 #endregion
                      
-	#region "" TODOS LOS METODOS NUEVOS PERSONALIZADOS KACTUS"""
+	#region TODOS LOS METODOS NUEVOS PERSONALIZADOS KACTUS
 
         public int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError)
         {
@@ -239,8 +239,7 @@ namespace KAcUbilaBD
             {
 
                 object[] dta = (object[])pDataIN;
-                int retorno = com.GenerarRMT(dta);
-                return retorno;
+                return com.GenerarRMT(dta);
             }
             catch (FaultException ex)
             {
